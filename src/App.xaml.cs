@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Threading;
+using static core.TheLogs;
+using static ch.TheAppMsg;
+using static ch.TheMainConfPara;
+
+namespace BelvaRa
+{
+    public partial class App : Application
+    {
+        /// <summary>
+        /// Bound by Exit in App.xaml; renaming or removing it breaks the build.
+        /// </summary>
+        void Application_Exit(object sender, ExitEventArgs e)
+        {
+
+        }
+    }
+}
