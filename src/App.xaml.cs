@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Threading;
-using static core.TheLogs;
-using static ch.TheAppMsg;
-using static ch.TheMainConfPara;
 
 namespace BelvaRa
 {

@@ -397,7 +397,7 @@ namespace BelvaRa
         }
 
         // Read a parameter value - using GetParam, or LoadParam if load=true. Normally set to false so can be used for random status checking
-        public static bool GetParam(string param, ref string value, bool load)
+        public static bool GetParam(string param, ref string value, bool load = false)
         {
             // The incoming value is put into the command before it is cleared, so this line must
             // stay above the reset. Value "3" for param "P" sends "GetParam P 3". An empty value

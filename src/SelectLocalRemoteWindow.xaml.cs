@@ -91,7 +91,7 @@ namespace BelvaRa
                     AccessFlashWindow window = new AccessFlashWindow();
                     window.Show();
                 }
-                else if (Common.DeviceType == DeviceTypes.NotDefined)
+                else if (Common.DeviceType == DeviceTypes.Unknown)
                 {
                     DeviceTypeWindow window = new DeviceTypeWindow();
                     window.Show();
