@@ -356,7 +356,7 @@ namespace BelvaRa
                             }
                             else
                             {
-                                if (year > 2000) year = year - 2000;
+                                if (year >= 2000) year = year - 2000;
                                 if (year > 99)
                                 {
                                     year = 99;

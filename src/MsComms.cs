@@ -67,8 +67,8 @@ namespace BelvaRa
             if (PreferFt && FtSerial != string.Empty)
             {
                 // The device is reopened only when the target serial differs from the opened one,
-                // so repeated calls reuse the same handle. The method returns false both when the
-                // open fails and when that serial is already open.
+                // so repeated calls reuse the same handle. The method returns false when the open
+                // fails and true when that serial is already open.
                 if (FtSerial != FtSerialOpened)
                 {
                     // The single FTDI instance holds one device, so any previous one is closed
@@ -86,6 +86,7 @@ namespace BelvaRa
                         return true;
                     }
                 }
+                return true;
             }
 
             return false;

@@ -82,6 +82,7 @@ namespace BelvaRa
             {
                 Common.ConfigureDevice = false;
                 Common.AccessFlash = false;
+                Common.LowLevelConfiguration = false;
                 // IsChecked is a nullable bool, and an indeterminate state counts as off.
                 Common.DemoMode = checkBoxDemo.IsChecked == true;
                 SelectLocalRemoteWindow window = new SelectLocalRemoteWindow();

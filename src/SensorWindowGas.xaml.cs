@@ -153,7 +153,7 @@ namespace BelvaRa
                 // In demo mode nothing is read, and the label and chart stay unchanged.
                 if (Common.DemoMode == false)
                 {
-                    for (int i = 0; i < 2; i++)
+                    for (int i = 0; i < 1; i++)
                     {
                         // The parameter name is built from the index. For example, index 0 asks
                         // for "SensorTemperature0Value". The series at the same index receives the
