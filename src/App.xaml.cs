@@ -7,7 +7,8 @@ namespace BelvaRa
     {
         /// <summary>
         /// The Ethernet send and receive windows use the Windows code pages 1250 to 1257, which
-        /// .NET provides only once this provider is registered.
+        /// .NET provides only once this provider is registered. MsComms relies on it too: it decodes
+        /// USB replies with code page 0, which is the system code page only with the provider.
         /// </summary>
         public App()
         {

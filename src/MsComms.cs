@@ -188,10 +188,11 @@ namespace BelvaRa
                         uint bytesRead = 0;
                         status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
                         // A buffer whose first byte is NUL leaves str empty but still returns
-                        // true, and those bytes are consumed. Encoding.Default uses the system
-                        // code page while the UDP path uses ASCII, so bytes above 127 decode
-                        // differently depending on transport.
-                        if (bytes[0] != 0) str = System.Text.Encoding.Default.GetString(bytes);
+                        // true, and those bytes are consumed. Code page 0 is the system code page
+                        // once the App constructor has registered the code pages provider, while
+                        // the UDP path uses ASCII, so bytes above 127 decode differently depending
+                        // on transport.
+                        if (bytes[0] != 0) str = System.Text.Encoding.GetEncoding(0).GetString(bytes);
                         return true;
                     }
                 }
@@ -321,7 +322,7 @@ namespace BelvaRa
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
-                                returnValue = System.Text.Encoding.Default.GetString(bytes);
+                                returnValue = System.Text.Encoding.GetEncoding(0).GetString(bytes);
                                 // Only a buffer equal to "ERROR" is skipped, and polling goes on
                                 // without using the retry count. "ERROR" read together with other
                                 // text is returned as the answer.
@@ -443,7 +444,7 @@ namespace BelvaRa
                                 // without using the retry count.
                                 if (bytes[0] == 0) continue; // Response was a NUL char not the real value. Keep trying
 
-                                value = System.Text.Encoding.Default.GetString(bytes);
+                                value = System.Text.Encoding.GetEncoding(0).GetString(bytes);
                                 if (value == "ERROR") continue; // Ignore and wait for real answer
                                 return true;
                             }
@@ -577,7 +578,7 @@ namespace BelvaRa
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
-                                fileContents += System.Text.Encoding.Default.GetString(bytes);
+                                fileContents += System.Text.Encoding.GetEncoding(0).GetString(bytes);
                                 // Resetting the count on every chunk makes the limit a silence
                                 // window after the last data, not a cap on the whole transfer. A
                                 // long file keeps being read for as long as bytes keep arriving,
@@ -715,7 +716,7 @@ namespace BelvaRa
                                 // Only what has arrived by the first non-empty poll is returned.
                                 // Later bytes stay in the device buffer and will be picked up by
                                 // the next read.
-                                returnValue = System.Text.Encoding.Default.GetString(bytes);
+                                returnValue = System.Text.Encoding.GetEncoding(0).GetString(bytes);
 
                                 return true;
                             }
@@ -826,7 +827,7 @@ namespace BelvaRa
 
                                 // Only the bytes present at the first non-empty poll form the
                                 // answer.
-                                returnValue = System.Text.Encoding.Default.GetString(bytes);
+                                returnValue = System.Text.Encoding.GetEncoding(0).GetString(bytes);
 
                                 return true;
                             }
@@ -976,7 +977,7 @@ namespace BelvaRa
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
-                                returnValue = System.Text.Encoding.Default.GetString(bytes);
+                                returnValue = System.Text.Encoding.GetEncoding(0).GetString(bytes);
                                 return true;
                             }
                             else
@@ -1077,7 +1078,7 @@ namespace BelvaRa
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
                                 // A reply led by NUL is skipped without using the retry count.
                                 if (bytes[0] == 0) continue; // Response was a NUL char not the real value. Keep trying
-                                fileContents = System.Text.Encoding.Default.GetString(bytes);
+                                fileContents = System.Text.Encoding.GetEncoding(0).GetString(bytes);
                                 // The first real reply ends the loop. Parsing happens after the
                                 // transport block, for both transports.
                                 break;
