@@ -331,7 +331,8 @@ namespace BelvaRa
                             successes++;
                         else failures++;
                     }
-                    if (checkBoxEnableTimestamping.IsEnabled)
+                    // The date and time boxes are enabled only while timestamping is checked.
+                    if (textBoxYear.IsEnabled)
                     {
                         // NumberStyles.Any with the invariant culture accepts surrounding spaces
                         // and a sign. "5.0" parses as 5, but "5.5" fails.

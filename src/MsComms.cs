@@ -95,8 +95,8 @@ namespace BelvaRa
         // Close FTDI connection at end of task
         public static void CloseFtdi()
         {
-            // Nothing is closed while PreferFt is false, even if a device was opened earlier.
-            if (PreferFt && FtdiDevice.IsOpen) { FtdiDevice.Close(); FtSerialOpened = string.Empty; };
+            // A device opened earlier is closed even after SetTarget switched to UDP.
+            if (FtdiDevice.IsOpen) { FtdiDevice.Close(); FtSerialOpened = string.Empty; };
         }
 
         // Send a command. No return value
@@ -136,10 +136,10 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    // Local port 12345 is fixed and is released right after the send so the next
-                    // call can bind it again. If another socket holds that port, the constructor
-                    // throws.
-                    UdpClient dev = new UdpClient(12345);
+                    // Local port 12345 is fixed and is released after the send, or when the parse
+                    // or the send throws, so the next call can bind it again. If another socket
+                    // holds that port, the constructor throws.
+                    using UdpClient dev = new UdpClient(12345);
                     // Ip must be a literal address, because IPAddress.Parse throws on a host name.
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     dev.Send(sendBytes, sendBytes.Length, RemoteIpEndPoint);
@@ -269,7 +269,7 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient dev = new UdpClient(12345);
+                    using UdpClient dev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     dev.Send(sendBytes, sendBytes.Length, RemoteIpEndPoint);
                     dev.Close();
@@ -347,14 +347,14 @@ namespace BelvaRa
                     // The listening socket is bound before the command goes out, because a UDP
                     // reply that reaches an unbound port is dropped and the board may answer
                     // quickly.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();
@@ -461,14 +461,14 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     // Bound before the send below so a quick reply is not dropped.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();
@@ -598,14 +598,14 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     // Bound before the send below so the first chunk of the file is not dropped.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();
@@ -639,18 +639,18 @@ namespace BelvaRa
                 }
             }
 
-            // An empty result, a timeout or a reply without a space returns false and leaves
-            // fileSize untouched.
+            // An empty result, a timeout or a reply without a space or a number in front returns
+            // false and leaves fileSize untouched.
             if (fileContents != string.Empty) // Strip out size at start
             {
                 // The reply starts with the size and one space, so "12 hello world!" gives
                 // fileSize 12 and contents "hello world!". Only the first space splits, and spaces
-                // inside the contents stay. A non-numeric prefix makes Convert.ToInt32 throw
-                // instead of returning false.
+                // inside the contents stay, and an error text such as "ERROR File not found"
+                // returns false.
                 int loc = fileContents.IndexOf(' ');
-                if (loc != -1)
+                if (loc != -1 && int.TryParse(fileContents.Substring(0, loc), out int size))
                 {
-                    fileSize = Convert.ToInt32(fileContents.Substring(0, loc));
+                    fileSize = size;
                     fileContents = fileContents.Substring(loc + 1);
 
                     return true;
@@ -733,14 +733,14 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     // Bound before the send below so a quick reply is not dropped.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();
@@ -844,14 +844,14 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     // Bound before the send below so a quick reply is not dropped.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();
@@ -927,7 +927,7 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient dev = new UdpClient(12345);
+                    using UdpClient dev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     dev.Send(sendBytes, sendBytes.Length, RemoteIpEndPoint);
                     dev.Close();
@@ -993,14 +993,14 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     // Bound before the send below so a quick reply is not dropped.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();
@@ -1096,14 +1096,14 @@ namespace BelvaRa
                 if (Ip != string.Empty)
                 {
                     // Bound before the send below so a quick reply is not dropped.
-                    UdpClient dev = new UdpClient(UdpPort);
+                    using UdpClient dev = new UdpClient(UdpPort);
                     dev.Client.ReceiveBufferSize = 65536;
                     dev.Client.DontFragment = true;
                     dev.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 100);
                     IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(str);
-                    UdpClient txDev = new UdpClient(12345);
+                    using UdpClient txDev = new UdpClient(12345);
                     IPEndPoint RemoteIpEndPointTx = new IPEndPoint(IPAddress.Parse(Ip), UdpPort);
                     txDev.Send(sendBytes, sendBytes.Length, RemoteIpEndPointTx);
                     txDev.Close();

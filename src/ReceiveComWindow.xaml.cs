@@ -145,7 +145,14 @@ namespace BelvaRa
       }
       catch (Exception exc)
       {
+        // The device is closed and the button connects again, as when the loop ends.
         System.Windows.MessageBox.Show(exc.Message, Constants.ExceptionOccurred);
+        MsComms.CloseFtdi();
+        this.Dispatcher.BeginInvoke((Action)(() =>
+        {
+          buttonConnect.Content = "Connect";
+        }));
+        Listening = false;
         return;
       }
     }

@@ -148,7 +148,7 @@ namespace BelvaRa
         }));
 
         BackgroundWorker worker = sender as BackgroundWorker;
-        Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+        using Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
         byte[] buffer = new byte[1024];
 
         // With the 500 ms timeout, ReceiveFrom returns regularly so the loop can see
@@ -193,11 +193,13 @@ namespace BelvaRa
             string encoding = Enum.GetNames(typeof(CodePages))[index].Substring(2);
 
             string stringData = Encoding.GetEncoding(Convert.ToInt32(encoding)).GetString(buffer, 0, rcvBytes);
+            // Taken now, because the next ReceiveFrom overwrites epSender before the UI runs this.
+            string sentFrom = epSender.ToString();
 
             dispatcher.BeginInvoke((Action)(() =>
             {
               if (checkBoxAnnotate.IsChecked == true)
-                richTextBoxReceive.AppendText("\n" + DateTime.Now.ToString("HH:mm:ss") + " from " + epSender.ToString() + ": " + stringData);
+                richTextBoxReceive.AppendText("\n" + DateTime.Now.ToString("HH:mm:ss") + " from " + sentFrom + ": " + stringData);
               else
                 richTextBoxReceive.AppendText(stringData);
               richTextBoxReceive.ScrollToEnd();
@@ -217,7 +219,13 @@ namespace BelvaRa
       catch (Exception exc)
       {
         // Ends the worker on Bind errors, such as a port that is in use or outside 0 to 65535.
+        // The socket is already closed, and the button binds again.
         System.Windows.MessageBox.Show(exc.Message, Constants.ExceptionOccurred);
+        this.Dispatcher.BeginInvoke((Action)(() =>
+        {
+          buttonBind.Content = "Bind receive port";
+        }));
+        Listening = false;
         return;
       }
     }

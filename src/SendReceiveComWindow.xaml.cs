@@ -202,7 +202,13 @@ namespace BelvaRa
             }
             catch (Exception ex)
             {
+                // The device is closed and the button connects again, as when the loop ends.
                 MessageBox.Show(ex.Message, Constants.ExceptionOccurred);
+                MsComms.CloseFtdi();
+                this.Dispatcher.BeginInvoke(new Action(() => {
+                    buttonConnect.Content = "Connect";
+                }));
+                Listening = false;
             }
         }
 

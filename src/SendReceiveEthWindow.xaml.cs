@@ -180,10 +180,12 @@ namespace BelvaRa
                     string stringData = new TextRange(richTextBoxSend.Document.ContentStart, richTextBoxSend.Document.ContentEnd).Text.Trim();
                     // Sends only the new tail. Example: after "abc" (position 3), typing "d" sends
                     // "d" and sets position 4. If the text shrinks below the position, the whole
-                    // text is sent again.
+                    // text is sent again. An empty tail, as when Send clears the box, sends
+                    // nothing.
                     if (lastSentPosition > stringData.Length)
                         lastSentPosition = 0;
-                    udpSend(stringData.Substring(lastSentPosition));
+                    if (stringData.Length > lastSentPosition)
+                        udpSend(stringData.Substring(lastSentPosition));
                     lastSentPosition = stringData.Length;
 
                 }
@@ -264,7 +266,7 @@ namespace BelvaRa
                 }));
                 BackgroundWorker worker = sender as BackgroundWorker;
                 // The socket is created, bound and closed entirely on the worker thread.
-                Socket ReceiveSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                using Socket ReceiveSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 // A datagram longer than 1024 bytes makes ReceiveFrom throw on Windows, and the
                 // empty catch below discards it.
                 byte[] data = new byte[1024];
@@ -272,7 +274,7 @@ namespace BelvaRa
                 // CancellationPending. Unbinding therefore takes up to about half a second.
                 ReceiveSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 500);
                 // IPAddress.Any receives on all local IPv4 interfaces. Bind throws if the port is
-                // already in use, and the outer catch reports it.
+                // already in use, and the outer catch reports it and resets the button.
                 IPEndPoint iep = new IPEndPoint(IPAddress.Any, udpReceivePort);
                 ReceiveSocket.Bind(iep);
                 // ReceiveFrom overwrites ep with the sender's address, which the annotation
@@ -305,9 +307,12 @@ namespace BelvaRa
                         // Only the t bytes received are decoded. The rest of the buffer may still
                         // hold an earlier datagram.
                         string stringData = Encoding.GetEncoding(Convert.ToInt32(encondingNumber)).GetString(data, 0, t);
+                        // Taken now, because the next ReceiveFrom overwrites ep before the UI runs
+                        // this.
+                        string sentFrom = ep.ToString();
                         callerDispatcher.BeginInvoke(new Action(() => {
                             if (checkBoxAnnotate.IsChecked == true)
-                                richTextBoxReceive.AppendText("\n" + DateTime.Now.ToString("HH:mm:ss") + " from " + ep.ToString() + ": " + stringData);
+                                richTextBoxReceive.AppendText("\n" + DateTime.Now.ToString("HH:mm:ss") + " from " + sentFrom + ": " + stringData);
                             else
                                 richTextBoxReceive.AppendText(stringData);
                             richTextBoxReceive.ScrollToEnd();
@@ -325,7 +330,12 @@ namespace BelvaRa
             }
             catch (Exception ex)
             {
+                // The socket is already closed, and the button binds again.
                 MessageBox.Show(ex.Message, Constants.ExceptionOccurred);
+                this.Dispatcher.BeginInvoke(new Action(() => {
+                    buttonBind.Content = "Bind receive port";
+                }));
+                Listening = false;
             }
         }
     }

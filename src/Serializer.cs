@@ -49,9 +49,10 @@ namespace BelvaRa
                 sw = new StreamWriter(ms, encoding);
                 ser.Serialize(sw, obj);
                 // Read after Serialize has flushed its output into the stream, so the array holds
-                // the whole document.
+                // the whole document. The byte-order mark the writer puts first is left out.
                 byte[] bytes = ms.ToArray();
-                return encoding.GetString(bytes, 0, bytes.Length);
+                int preamble = encoding.GetPreamble().Length;
+                return encoding.GetString(bytes, preamble, bytes.Length - preamble);
             }
             finally
             {

@@ -114,6 +114,11 @@ namespace BelvaRa.Tests
             int size = 7;
             Assert.False(MsComms.GetFile("CONFIG.TXT", ref contents, ref size));
             Assert.Equal(7, size);
+
+            // An error text with a space has no number in front of it either.
+            unit.Answer("ERROR File not found");
+            Assert.False(MsComms.GetFile("CONFIG.TXT", ref contents, ref size));
+            Assert.Equal(7, size);
         }
 
         [Fact]

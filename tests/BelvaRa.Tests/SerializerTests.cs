@@ -13,6 +13,8 @@ namespace BelvaRa.Tests
             string xml = Serializer.SerializeToXmlString(original);
             Assert.Contains("encoding=\"iso-8859-1\"", xml);
             Assert.Equal(original.Description, Serializer.DeserializeFromXmlString<ParameterDescription>(xml).Description);
+            // A UTF-8 string holds the text alone, without the byte-order mark written first.
+            Assert.Equal('<', Serializer.SerializeToXmlString(original, System.Text.Encoding.UTF8)[0]);
 
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             try
