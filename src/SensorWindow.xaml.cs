@@ -95,8 +95,14 @@ namespace BelvaRa
         {
             try
             {
-                // CloseFtdi runs before the next window opens, so that window starts without this
-                // window's connection still held.
+                // The listener and the polling stop with the window. CloseFtdi runs before the
+                // next window opens, so that window starts without this window's connection still
+                // held.
+                if (Listening)
+                    backgroundWorker1.CancelAsync();
+                TemperatureTimer.Stop();
+                PressureTimer.Stop();
+                HumidityTimer.Stop();
                 MsComms.CloseFtdi();
 
                 SelectAccessWindow selectAccessWindow = new SelectAccessWindow();
@@ -309,12 +315,12 @@ namespace BelvaRa
                 if (buttonReadTemperatureInterval.IsChecked == true)
                 {
                     int valueMilliseconds;
-                    if (Int32.TryParse(textBoxReadTemperatureInterval.Text, out valueMilliseconds))
+                    if (Int32.TryParse(textBoxReadTemperatureInterval.Text, out valueMilliseconds) && valueMilliseconds != 0)
                     {
                         // TimeSpan(hours, minutes, seconds) is used here, so the text is read as
                         // whole seconds, which matches the "s" label beside the box. An entry of 5
-                        // fires the timer every 5 s. If the text doesn't parse, the timer is not
-                        // started and the toggle stays checked. A negative value makes the
+                        // fires the timer every 5 s. If the text doesn't parse or is 0, the timer
+                        // is not started and the toggle stays checked. A negative value makes the
                         // Interval setter throw, and the catch below reports it.
                         TemperatureTimer.Interval = new TimeSpan(0, 0, valueMilliseconds);
                         TemperatureTimer.Start();
@@ -455,7 +461,7 @@ namespace BelvaRa
                 if (buttonReadPressureInterval.IsChecked == true)
                 {
                     int valueMilliseconds;
-                    if (Int32.TryParse(textBoxReadPressureInterval.Text, out valueMilliseconds))
+                    if (Int32.TryParse(textBoxReadPressureInterval.Text, out valueMilliseconds) && valueMilliseconds != 0)
                     {
                         PressureTimer.Interval = new TimeSpan(0, 0, valueMilliseconds);
                         PressureTimer.Start();
@@ -590,7 +596,7 @@ namespace BelvaRa
                 if (buttonReadHumidityInterval.IsChecked == true)
                 {
                     int valueMilliseconds;
-                    if (Int32.TryParse(textBoxReadHumidityInterval.Text, out valueMilliseconds))
+                    if (Int32.TryParse(textBoxReadHumidityInterval.Text, out valueMilliseconds) && valueMilliseconds != 0)
                     {
                         HumidityTimer.Interval = new TimeSpan(0, 0, valueMilliseconds);
                         HumidityTimer.Start();
@@ -634,7 +640,7 @@ namespace BelvaRa
 
                 BackgroundWorker worker = sender as BackgroundWorker;
 
-                var myUdpSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                using var myUdpSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 byte[] bytes = new byte[1024];
                 // The 500 ms receive timeout makes ReceiveFrom return regularly. This lets the
                 // loop re-check CancellationPending, so an unbind takes effect within about half a
@@ -642,7 +648,7 @@ namespace BelvaRa
                 myUdpSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 500);
 
                 // IPAddress.Any binds the port on every local IPv4 interface. If the port is
-                // already in use, Bind throws and the outer catch reports it.
+                // already in use, Bind throws and the outer catch reports it and resets the button.
                 var endPointAny = new IPEndPoint(IPAddress.Any, udpReceivePort);
                 myUdpSocket.Bind(endPointAny);
                 // The starting value only fixes the address family. ReceiveFrom overwrites it with
@@ -678,7 +684,10 @@ namespace BelvaRa
             }
             catch (Exception ex)
             {
+                // The socket is already closed, and the button binds again.
                 MessageBox.Show(ex.Message, Constants.ExceptionOccurred);
+                this.Dispatcher.BeginInvoke(new Action(() => { buttonBind.Content = "Bind port"; }));
+                Listening = false;
             }
         }
 

@@ -116,6 +116,12 @@ namespace BelvaRa
         {
             try
             {
+                // The listener and the polling stop with the window.
+                if (Listening == true)
+                    backgroundWorker1.CancelAsync();
+                TemperatureTimer.Stop();
+                GasTimer.Stop();
+                HumidityTimer.Stop();
                 MsComms.CloseFtdi();
 
                 var selectAccessWindow = new SelectAccessWindow();
@@ -270,10 +276,10 @@ namespace BelvaRa
                 // interval, and unchecking it stops the timer.
                 if (buttonReadTemperatureInterval.IsChecked == true)
                 {
-                    if (Int32.TryParse(textBoxReadTemperatureInterval.Text, out int interval) == true)
+                    if (Int32.TryParse(textBoxReadTemperatureInterval.Text, out int interval) == true && interval != 0)
                     {
                         // The text is whole seconds, so "2" ticks every 2 s. If the text is not an
-                        // integer, the timer is not started.
+                        // integer or is 0, the timer is not started.
                         TemperatureTimer.Interval = new TimeSpan(0, 0, interval);
                         TemperatureTimer.Start();
                     }
@@ -399,7 +405,7 @@ namespace BelvaRa
             {
                 if (buttonReadGasInterval.IsChecked == true)
                 {
-                    if (Int32.TryParse(textBoxReadGasInterval.Text, out int interval) == true)
+                    if (Int32.TryParse(textBoxReadGasInterval.Text, out int interval) == true && interval != 0)
                     {
                         GasTimer.Interval = new TimeSpan(0, 0, interval);
                         GasTimer.Start();
@@ -522,7 +528,7 @@ namespace BelvaRa
             {
                 if (buttonReadHumidityInterval.IsChecked == true)
                 {
-                    if (Int32.TryParse(textBoxReadHumidityInterval.Text, out int interval) == true)
+                    if (Int32.TryParse(textBoxReadHumidityInterval.Text, out int interval) == true && interval != 0)
                     {
                         HumidityTimer.Interval = new TimeSpan(0, 0, interval);
                         HumidityTimer.Start();
@@ -572,7 +578,7 @@ namespace BelvaRa
                     buttonBind.Content = "Unbind port";
                 }));
                 System.ComponentModel.BackgroundWorker worker = sender as System.ComponentModel.BackgroundWorker;
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                using Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 byte[] receiveBuffer = new byte[1024];
                 // ReceiveFrom throws once 500 ms pass with no datagram. The empty catch below
                 // swallows that and leaves len at 0, so the loop comes back to check
@@ -619,7 +625,13 @@ namespace BelvaRa
             }
             catch (Exception ex)
             {
+                // The socket is already closed, and the button binds again.
                 MessageBox.Show(ex.Message, Constants.ExceptionOccurred);
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    buttonBind.Content = "Bind port";
+                }));
+                Listening = false;
             }
         }
     }

@@ -135,6 +135,11 @@ namespace BelvaRa
         {
             try
             {
+                // Stop the listener and the polling.
+                if (Listening)
+                    backgroundWorker1.CancelAsync();
+                TemperatureTimer.Stop();
+
                 // Close ftdichip.
                 MsComms.CloseFtdi();
 
@@ -285,9 +290,9 @@ namespace BelvaRa
                 {
                     int Interval = 0;
                     // Only whole seconds are accepted, e.g. "2" gives 2 s. Text such as "0.5"
-                    // fails to parse, so the timer does not start even though the toggle stays
-                    // checked.
-                    if (Int32.TryParse(textBoxReadTemperatureInterval.Text, out Interval))
+                    // fails to parse, and 0 would poll without pause, so the timer does not start
+                    // even though the toggle stays checked.
+                    if (Int32.TryParse(textBoxReadTemperatureInterval.Text, out Interval) && Interval != 0)
                     {
                         TemperatureTimer.Interval = new TimeSpan(0, 0, Interval);
                         TemperatureTimer.Start();
@@ -363,7 +368,7 @@ namespace BelvaRa
                 BackgroundWorker worker = sender as BackgroundWorker;
 
                 // Bind udp port for receive
-                Socket sck = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                using Socket sck = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 Byte[] receivedDataBuffer = new Byte[1024];
                 // Without the 500 ms timeout, ReceiveFrom would block forever when no data
                 // arrives, and CancellationPending would never be checked.
@@ -413,7 +418,17 @@ namespace BelvaRa
                 Listening = false;
             }
             catch (Exception exc)
-            { MessageBox.Show(exc.Message, Constants.ExceptionOccurred); }
+            {
+                // The socket is already closed, and the button binds again.
+                MessageBox.Show(exc.Message, Constants.ExceptionOccurred);
+                Dispatcher.BeginInvoke((Action)
+                delegate()
+                {
+                    buttonBind.Content = "Bind port";
+                }
+                );
+                Listening = false;
+            }
         }
 
         #endregion
