@@ -270,8 +270,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "Target";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "Target";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {
@@ -283,8 +283,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "SerialTarget";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "SerialTarget";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {
@@ -296,8 +296,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "SerialMode";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "SerialMode";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {

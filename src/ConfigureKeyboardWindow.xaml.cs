@@ -273,8 +273,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "Layout";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "Layout";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {
@@ -286,8 +286,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "SpecialKeys";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "SpecialKeys";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {
@@ -299,8 +299,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "FrameFilter";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "FrameFilter";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {
@@ -312,8 +312,8 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "UsbSpeed";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" + Common.GetExtendedDescription(obj), "Description for parameter " + obj);
+                const string parameterName = "UsbSpeed";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" + Common.GetExtendedDescription(parameterName), "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {

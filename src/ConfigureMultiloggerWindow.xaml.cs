@@ -258,10 +258,10 @@ namespace BelvaRa
         {
             try
             {
-                const string obj = "HubMode";
-                MessageBox.Show("Parameter name: " + obj + "\n\n" +
-                        Common.GetExtendedDescription(obj),
-                        "Description for parameter " + obj);
+                const string parameterName = "HubMode";
+                MessageBox.Show("Parameter name: " + parameterName + "\n\n" +
+                        Common.GetExtendedDescription(parameterName),
+                        "Description for parameter " + parameterName);
             }
             catch (Exception ex)
             {

@@ -282,20 +282,20 @@ namespace BelvaRa
                 EndPoint ep = iep;
                 do
                 {
-                    int t = 0;
-                    // A timeout surfaces as a SocketException. Swallowing it leaves t at 0, so
-                    // nothing is appended.
+                    int rcvBytes = 0;
+                    // A timeout surfaces as a SocketException. Swallowing it leaves rcvBytes at 0,
+                    // so nothing is appended.
                     try
                     {
-                        t = ReceiveSocket.ReceiveFrom(data, ref ep);
+                        rcvBytes = ReceiveSocket.ReceiveFrom(data, ref ep);
                     }
                     catch 
                     {
                     }
 
-                    if (t > 0)
+                    if (rcvBytes > 0)
                     {
-                        Received += t;
+                        Received += rcvBytes;
                         int index = 0;
                         // Invoke rather than BeginInvoke, because the index must be read before
                         // decoding continues. Each datagram is decoded with the encoding selected
@@ -303,10 +303,10 @@ namespace BelvaRa
                         callerDispatcher.Invoke(new Action(() => {
                             index = comboBoxEncoding.SelectedIndex;
                         }));
-                        string encondingNumber = Enum.GetNames(typeof(CodePages))[index].Substring(2);
-                        // Only the t bytes received are decoded. The rest of the buffer may still
+                        string encodingNumber = Enum.GetNames(typeof(CodePages))[index].Substring(2);
+                        // Only the bytes received are decoded. The rest of the buffer may still
                         // hold an earlier datagram.
-                        string stringData = Encoding.GetEncoding(Convert.ToInt32(encondingNumber)).GetString(data, 0, t);
+                        string stringData = Encoding.GetEncoding(Convert.ToInt32(encodingNumber)).GetString(data, 0, rcvBytes);
                         // Taken now, because the next ReceiveFrom overwrites ep before the UI runs
                         // this.
                         string sentFrom = ep.ToString();
