@@ -103,7 +103,7 @@ namespace BelvaRa
                 FTDI.FT_STATUS status = ftdi.GetNumberOfDevices(ref numDevices);
 
                 // Create the device information list.
-                FTDI.FT_DEVICE_INFO_NODE[] devicesList = new FTDI.FT_DEVICE_INFO_NODE[(int)numDevices];
+                FTDI.FT_DEVICE_INFO_NODE[] devicesList = new FTDI.FT_DEVICE_INFO_NODE[numDevices];
 
                 // Get the list of devices.
                 comboBoxDevices.Items.Clear();

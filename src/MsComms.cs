@@ -184,7 +184,7 @@ namespace BelvaRa
                     {
                         // Everything pending is read in one go. One call may therefore return
                         // several board messages joined together, or only part of one.
-                        byte[] bytes = new byte[(int)bytesAvailable];
+                        byte[] bytes = new byte[bytesAvailable];
                         uint bytesRead = 0;
                         status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
                         // A buffer whose first byte is NUL leaves str empty but still returns
@@ -318,7 +318,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
@@ -437,7 +437,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
                                 // A reply that starts with NUL is discarded, and polling continues
@@ -574,7 +574,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
@@ -709,7 +709,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
@@ -821,7 +821,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
@@ -973,7 +973,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
 
@@ -1073,7 +1073,7 @@ namespace BelvaRa
                             status = FtdiDevice.GetRxBytesAvailable(ref bytesAvailable);
                             if (bytesAvailable > 0 && status == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] bytes = new byte[(int)bytesAvailable];
+                                byte[] bytes = new byte[bytesAvailable];
                                 uint bytesRead = 0;
                                 status = FtdiDevice.Read(bytes, bytesAvailable, ref bytesRead);
                                 // A reply led by NUL is skipped without using the retry count.

@@ -160,7 +160,7 @@ namespace BelvaRa
 
         // Starts as the bound endpoint. ReceiveFrom replaces it with the sender's address, which
         // the annotation prints.
-        EndPoint epSender = (EndPoint)endpoint;
+        EndPoint epSender = endpoint;
 
         // wait for data
         do

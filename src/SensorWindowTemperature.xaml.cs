@@ -377,7 +377,7 @@ namespace BelvaRa
                 IPEndPoint localEndPoint = new IPEndPoint(IPAddress.Any, udpReceivePort);
                 sck.Bind(localEndPoint);
                 // Only a starting value; ReceiveFrom overwrites it with the sender's address.
-                EndPoint senderEndPoint = (EndPoint)localEndPoint;
+                EndPoint senderEndPoint = localEndPoint;
 
                 do
                 {
