@@ -27,7 +27,7 @@ namespace BelvaRa
                 comboBoxCommandBaudrate.Items.Add(description);
             }
             // Set default value for baudrate
-            comboBoxCommandBaudrate.SelectedIndex = 11;
+            comboBoxCommandBaudrate.SelectedIndex = (int)Baudrates.B115200;
 
             // The first read runs while verbose is still false, so opening the page shows no
             // message box. Later button reads do report.

@@ -32,7 +32,7 @@ namespace BelvaRa
             }
             // The default selection is kept in demo mode or when the Separator2 read fails. It
             // needs at least five Separators members.
-            comboBoxSeparator2.SelectedIndex = 4;
+            comboBoxSeparator2.SelectedIndex = (int)Separators.NewLine;
 
             // Read settings from card
             buttonRead_Click(null, null);

@@ -27,14 +27,14 @@ namespace BelvaRa {
                 var attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), true);
                 comboBoxBaudrate.Items.Add(attributes[0].Description);
             }
-            comboBoxBaudrate.SelectedIndex = 5;
+            comboBoxBaudrate.SelectedIndex = (int)Baudrates.B9600;
 
             foreach (string name in Enum.GetNames(typeof(DataBits))) {
                 var fi = typeof(DataBits).GetField(name);
                 var attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), true);
                 comboBoxDataBits.Items.Add(attributes[0].Description);
             }
-            comboBoxDataBits.SelectedIndex = 3;
+            comboBoxDataBits.SelectedIndex = (int)DataBits.B8;
 
             foreach (string name in Enum.GetNames(typeof(ParityTypes))) {
                 var fi = typeof(ParityTypes).GetField(name);
@@ -55,14 +55,14 @@ namespace BelvaRa {
                 var attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), true);
                 comboBoxBaudrate2.Items.Add(attributes[0].Description);
             }
-            comboBoxBaudrate2.SelectedIndex = 5;
+            comboBoxBaudrate2.SelectedIndex = (int)Baudrates.B9600;
 
             foreach (string name in Enum.GetNames(typeof(DataBits))) {
                 var fi = typeof(DataBits).GetField(name);
                 var attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), true);
                 comboBoxDataBits2.Items.Add(attributes[0].Description);
             }
-            comboBoxDataBits2.SelectedIndex = 3;
+            comboBoxDataBits2.SelectedIndex = (int)DataBits.B8;
 
             foreach (string name in Enum.GetNames(typeof(ParityTypes))) {
                 var fi = typeof(ParityTypes).GetField(name);
@@ -113,15 +113,15 @@ namespace BelvaRa {
         private void updateChecks() {
 
             try {
-                comboBoxBaudrate.IsEnabled = (comboBoxEnablePort.SelectedIndex != 3);
-                comboBoxDataBits.IsEnabled = (comboBoxEnablePort.SelectedIndex != 3);
-                comboBoxParity.IsEnabled = (comboBoxEnablePort.SelectedIndex != 3);
-                comboBoxStopBits.IsEnabled = (comboBoxEnablePort.SelectedIndex != 3);
-                checkBoxDualPort.IsEnabled = (comboBoxEnablePort.SelectedIndex == 0);
-                comboBoxBaudrate2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == 0);
-                comboBoxDataBits2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == 0);
-                comboBoxParity2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == 0);
-                comboBoxStopBits2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == 0);
+                comboBoxBaudrate.IsEnabled = (comboBoxEnablePort.SelectedIndex != (int)EnablePorts.None);
+                comboBoxDataBits.IsEnabled = (comboBoxEnablePort.SelectedIndex != (int)EnablePorts.None);
+                comboBoxParity.IsEnabled = (comboBoxEnablePort.SelectedIndex != (int)EnablePorts.None);
+                comboBoxStopBits.IsEnabled = (comboBoxEnablePort.SelectedIndex != (int)EnablePorts.None);
+                checkBoxDualPort.IsEnabled = (comboBoxEnablePort.SelectedIndex == (int)EnablePorts.Both);
+                comboBoxBaudrate2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == (int)EnablePorts.Both);
+                comboBoxDataBits2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == (int)EnablePorts.Both);
+                comboBoxParity2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == (int)EnablePorts.Both);
+                comboBoxStopBits2.IsEnabled = (checkBoxDualPort.IsChecked == true) && (comboBoxEnablePort.SelectedIndex == (int)EnablePorts.Both);
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, Constants.ExceptionOccurred);
             }

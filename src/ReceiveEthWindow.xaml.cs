@@ -41,7 +41,7 @@ namespace BelvaRa
       }
 
       // default value
-      comboBoxEncoding.SelectedIndex = 2;
+      comboBoxEncoding.SelectedIndex = (int)CodePages.CP1252;
 
       // subscribe to event
       backgroundWorker1 = new BackgroundWorker();

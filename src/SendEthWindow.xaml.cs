@@ -29,7 +29,7 @@ namespace BelvaRa
                 comboBoxEncoding.Items.Add(((System.ComponentModel.DescriptionAttribute)attributeValue[0]).Description);
             }
 
-            comboBoxEncoding.SelectedIndex = 2;
+            comboBoxEncoding.SelectedIndex = (int)CodePages.CP1252;
         }
 
         private void windowClosing(object sender, System.ComponentModel.CancelEventArgs e)

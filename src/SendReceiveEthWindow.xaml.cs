@@ -41,7 +41,7 @@ namespace BelvaRa
                 comboBoxEncoding.Items.Add(((System.ComponentModel.DescriptionAttribute)attributeValue[0]).Description);
             }
 
-            comboBoxEncoding.SelectedIndex = 2;
+            comboBoxEncoding.SelectedIndex = (int)CodePages.CP1252;
 
             backgroundWorker1 = new BackgroundWorker();
             backgroundWorker1.WorkerSupportsCancellation = true;
